@@ -185,7 +185,7 @@ namespace SistemaExperto
 				memoria.jActual = 3;
 
 			
-			if(jugadas < 2)
+			if(jugadas < 3)
 			{
 				prediccion = azar.Next(1,4);
 			}

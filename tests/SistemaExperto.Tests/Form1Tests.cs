@@ -44,6 +44,18 @@ namespace SistemaExperto.Tests
 		}
 
 		[Fact]
+		public void EnLaSegundaRondaLaComputadoraJuega()
+		{
+			using (Juego juego = new Juego())
+			{
+				juego.Tecla(1);
+				juego.Controls["lblComputadora"].Text = "";
+				juego.Tecla(1);
+				Assert.StartsWith("Computadora:", juego.Texto("lblComputadora"));
+			}
+		}
+
+		[Fact]
 		public void ElSistemaExpertoAprendeUnCiclo()
 		{
 			using (Juego juego = new Juego())
