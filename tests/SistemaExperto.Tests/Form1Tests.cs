@@ -20,7 +20,8 @@ namespace SistemaExperto.Tests
 
 		public int Cuenta(string etiqueta)
 		{
-			string n = Texto(etiqueta).Substring(Texto(etiqueta).IndexOf(':') + 1);
+			string texto = Texto(etiqueta);
+			string n = texto.Substring(texto.IndexOf(':') + 1);
 			return n == "" ? 0 : int.Parse(n);
 		}
 	}
