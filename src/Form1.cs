@@ -168,6 +168,10 @@ namespace SistemaExperto
 			Random azar = new Random();
 			int prediccion = 0;
 
+			//solo las teclas 1, 2 ó 3 son jugadas
+			if(e.KeyCode != Keys.D1 && e.KeyCode != Keys.D2 && e.KeyCode != Keys.D3)
+				return;
+
 			jugadas++;
 			lblJugadas.Text = "Jugadas:"+jugadas.ToString();
 

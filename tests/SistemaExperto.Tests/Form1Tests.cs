@@ -41,6 +41,9 @@ namespace SistemaExperto.Tests
 				Assert.Contains(computadora, new[] { "Computadora:Piedra", "Computadora:Papel", "Computadora:Tijeras" });
 				Assert.Equal(computadora == "Computadora:Papel" ? 1 : 0, juego.Cuenta("lblAciertos"));
 				Assert.Equal(computadora == "Computadora:Tijeras" ? 1 : 0, juego.Cuenta("lblAciertosJ"));
+				// Any other key is no play.
+				juego.Tecla(0);
+				Assert.Equal("Jugadas:1", juego.Texto("lblJugadas"));
 			}
 		}
 
