@@ -354,6 +354,7 @@ namespace SistemaExperto
 		private Reglas[] ArregloReglas;	//arreglo de reglas
 		//Variables de trabajo
 		private int IndiceRegla;		//la regla que se cree escoger
+		private bool Escogida;			//si ObtieneConsecuente ya escogió una regla
 			
 		public MemoriaReglas(int cantidad)
 		{
@@ -415,16 +416,18 @@ namespace SistemaExperto
 						IndiceRegla = i;
 					}
 			}
+			Escogida = true;
 			return ArregloReglas[IndiceRegla].Consecuente;
 		}
 
 		/// <summary>
 		/// This adjusts the rule picked by the latest ObtieneConsecuente call, so it must run after
-		/// that call in the same round.
+		/// that call in the same round. Before any such call no rule was picked, and nothing changes.
 		/// </summary>
 		public void Exito(bool exito)
 		{
-			ArregloReglas[IndiceRegla].ReglaExitosa(exito);
+			if(Escogida)
+				ArregloReglas[IndiceRegla].ReglaExitosa(exito);
 		}
 			
 	}
