@@ -163,14 +163,14 @@ namespace SistemaExperto
 
 		private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			// A new Random is created on every key press and seeded from the clock, so presses
-			// that come very close together can draw the same values.
-			Random azar = new Random();
-			int prediccion = 0;
-
 			//solo las teclas 1, 2 ó 3 son jugadas
 			if(e.KeyCode != Keys.D1 && e.KeyCode != Keys.D2 && e.KeyCode != Keys.D3)
 				return;
+
+			// A new Random is created on every play and seeded from the clock, so presses
+			// that come very close together can draw the same values.
+			Random azar = new Random();
+			int prediccion = 0;
 
 			jugadas++;
 			lblJugadas.Text = "Jugadas:"+jugadas.ToString();
